@@ -1,0 +1,9 @@
+namespace RAIN.Action
+{
+	public enum ActionResult
+	{
+		SUCCESS,
+		FAILURE,
+		RUNNING
+	}
+}

@@ -1,0 +1,11 @@
+namespace RAIN.Animation
+{
+	public enum AnimationPlayRequest
+	{
+		PLAY,
+		STOP,
+		CROSSFADE,
+		FADEIN,
+		FADEOUT
+	}
+}

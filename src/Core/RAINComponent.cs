@@ -1,0 +1,6 @@
+namespace RAIN.Core
+{
+	public class RAINComponent : UnityEngine.MonoBehaviour
+	{
+	}
+}
