@@ -63,7 +63,7 @@ namespace RAIN.Representation
 			}
 
 			Expression left = ParseLevel(level + 1);
-			while (_position < _tokens.Count && Array.IndexOf(_levels[level], Operator()) >= 0)
+			while (Array.IndexOf(_levels[level], Operator()) >= 0)
 			{
 				string op = Operator();
 				_position++;
@@ -88,7 +88,7 @@ namespace RAIN.Representation
 			if (op == "(")
 			{
 				Expression inner = ParseLevel(0);
-				if (_position >= _tokens.Count || Operator() != ")")
+				if (Operator() != ")")
 				{
 					throw Malformed();
 				}
@@ -119,7 +119,7 @@ namespace RAIN.Representation
 
 		private string Operator()
 		{
-			return _tokens[_position].Groups["op"].Value;
+			return _position < _tokens.Count ? _tokens[_position].Groups["op"].Value : null;
 		}
 
 		private FormatException Malformed()
