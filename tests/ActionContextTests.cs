@@ -32,6 +32,13 @@ namespace Tests
 			context.SetContextItem("B", 1);
 			context.SetContextItem("A", 0);
 			Assert.True(context.ContextItemExists("B"));
+
+			context.AddDependency("B", "A");
+			context.AddDependency("A", "B");
+			context.SetContextItem("B", 1);
+			context.SetContextItem("A", 0);
+			Assert.False(context.ContextItemExists("B"));
+			Assert.True(context.ContextItemExists("A"));
 		}
 
 		[Fact]

@@ -182,10 +182,11 @@ namespace RAIN.Action
 		{
 			foreach (Dependency dependency in _contextDependencies)
 			{
-				if (dependency.DependsOn(itemChanged))
+				if (dependency.DependsOn(itemChanged) && _contextVariables.ContainsKey(dependency.GetItemName()))
 				{
 					// Recurses, so clearing follows chains. If C depends on B and B depends on A,
-					// changing A clears B and then C.
+					// changing A clears B and then C. Only items still present are removed, so each
+					// step clears one item and a cycle of dependencies ends.
 					RemoveContextItem(dependency.GetItemName());
 				}
 			}
