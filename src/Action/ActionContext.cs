@@ -82,7 +82,7 @@ namespace RAIN.Action
 					} 
 					else 
 					{
-						return RAIN.Utility.TypeConvert.ConvertValue<T>(item);
+						return TypeConvert.ConvertValue<T>(item);
 					}
 				}
 			} 
